@@ -31,6 +31,82 @@ namespace DralaRex.I15
         public byte Dummy;
     }
 
+    public struct ScaleDataForI15Flow : IScaleDataStructForI15, IScaleDataStruct, IStruct
+    {
+        public uint FlowNr;
+        public uint PluNo;
+        public string ArticalNo;
+        public string ArticalName;
+        public int Price;
+        public int SpecialPrice;
+        public int Weight;
+        public int Amount;
+        public short Piece;
+        public byte Day;
+        public byte Month;
+        public byte Year;
+        public byte Hour;
+        public byte Minute;
+        public byte Second;
+        public ushort Seller;
+        public ushort ScaleNo;
+        public ushort SellType;
+        public byte PluType;
+        public byte PaperType;
+        public byte Discount;
+        public byte Payment;
+        public uint VIPNr;
+        public string Dummy2;
+
+        public string I15Type
+        {
+            get { return "0"; }
+        }
+    }
+
+    public struct ScaleDataForI15Total : IScaleDataStructForI15, IScaleDataStruct, IStruct
+    {
+        public uint FlowNr;
+        public int RealSum;
+        public string CardNo;
+        public int SubNoCashSum1;
+        public int SubNoCashSum2;
+        public int SubNoCashSum3;
+        public int SubNoCashSum4;
+        public int SubNoCashSum5;
+        public int SubNoCashSum6;
+        public int SubNoCashSum7;
+        public int SubNoCashSum8;
+        public int TotDisSum;
+        public int NoCashSum;
+        public int CashSum;
+        public int Amount;
+        public short RoundAmount;
+        public byte Day;
+        public byte Month;
+        public byte Year;
+        public byte Hour;
+        public byte Minute;
+        public byte Second;
+        public ushort Seller;
+        public ushort ScaleNo;
+        public ushort Flag;
+        public byte NoCashSumFlag;
+        public byte Dummy1;
+        public byte Discount;
+        public byte Payment;
+        public uint VIPNr;
+        public int VipTotalDot;
+        public int VipVoidDot;
+        public short Reserved2;
+        public int Reserved3;
+
+        public string I15Type
+        {
+            get { return "1"; }
+        }
+    }
+
     public class OldFormatTableForI15Flow : AbstractOldFormatTableForI15
     {
         public OldFormatTableForI15Flow(IDBConnection dbConnection) : base(dbConnection)

@@ -88,11 +88,11 @@ namespace DralaRex.I15
 
                 dataTable.AddTradeInfo_I15Row(dataRow);
 
-                MTLogger.WriteLog("Start Insert DB：" + sequenceNumber, LogLevel.DEBUG);
+                MTLogger.WriteLog("Start Insert DB：" + sequenceNumber, LogLevel.Debug);
 
                 if (_dbDataAdapter.Update(dataTable) > 0)
                 {
-                    MTLogger.WriteLog("End Insert DB Success：" + sequenceNumber, LogLevel.DEBUG);
+                    MTLogger.WriteLog("End Insert DB Success：" + sequenceNumber, LogLevel.Debug);
 
                     // Success is confirmed by reading the row back, not by the Update count alone.
                     if (_dbConnection.RepeatCheck(_tableName, "c_flow_no", sequenceNumber))
@@ -112,7 +112,7 @@ namespace DralaRex.I15
                     else
                     {
                         display = "select SequenceNumber Error " + sequenceNumber;
-                        MTLogger.WriteLog("Error " + display, LogLevel.ERROR);
+                        MTLogger.WriteLog("Error " + display, LogLevel.Warning);
 
                         return false;
                     }
@@ -125,9 +125,9 @@ namespace DralaRex.I15
                         display = display + Convert.ToString(dbParam.Value) + ",";
                     }
 
-                    MTLogger.WriteLog("Error " + _dbDataAdapter.InsertCommand.CommandText, LogLevel.FAULT);
-                    MTLogger.WriteLog("Error " + display, LogLevel.FAULT);
-                    MTLogger.WriteLog("End Insert DB Fail：" + sequenceNumber, LogLevel.DEBUG);
+                    MTLogger.WriteLog("Error " + _dbDataAdapter.InsertCommand.CommandText, LogLevel.Error);
+                    MTLogger.WriteLog("Error " + display, LogLevel.Error);
+                    MTLogger.WriteLog("End Insert DB Fail：" + sequenceNumber, LogLevel.Debug);
 
                     return false;
                 }
@@ -136,7 +136,7 @@ namespace DralaRex.I15
             catch (Exception e)
             {
                 display = e.Message;
-                MTLogger.WriteLog(e.Message, e, LogLevel.DEBUG);
+                MTLogger.WriteLog(e.Message, e, LogLevel.Debug);
 
                 // Any exception causes the connection to be closed and reopened so the next insert
                 // starts on a fresh connection; this insert still reports failure.
@@ -144,11 +144,11 @@ namespace DralaRex.I15
 
                 _dbConnection.ConnectionClose();
 
-                MTLogger.WriteLog("Connection ReOpening", LogLevel.DEBUG);
+                MTLogger.WriteLog("Connection ReOpening", LogLevel.Debug);
 
                 _dbConnection.ConnectionOpen();
 
-                MTLogger.WriteLog("Connection ReOpened", LogLevel.DEBUG);
+                MTLogger.WriteLog("Connection ReOpened", LogLevel.Debug);
 
 
                 return false;
