@@ -133,15 +133,16 @@ namespace DralaRex.I15
             // stays zero.
             outdata = new byte[_i15type];
             outdata[0] = sh.START;
-            // Reply length is payload plus 15, written from byte 2, not byte 1 as read; the int
-            // gives 4 bytes, so bytes 4..5 are then overwritten by PageNum.
-            BitConverter.GetBytes(dataLength + 15).CopyTo(outdata, 2);
-            BitConverter.GetBytes(sh.PageNum).CopyTo(outdata, 4);
-            BitConverter.GetBytes(sh.Pagelength).CopyTo(outdata, 6);
-            outdata[8] = sh.Cmdrsp;
-            BitConverter.GetBytes(sh.Command).CopyTo(outdata, 9);
-            BitConverter.GetBytes(sh.Control).CopyTo(outdata, 11);
-            BitConverter.GetBytes(sh.Departno).CopyTo(outdata, 13);
+            // Each field is written at the offset ProcessesData reads it from. Reply length is
+            // payload plus 15, from byte 1; the int gives 4 bytes, so bytes 3..4 are then
+            // overwritten by PageNum.
+            BitConverter.GetBytes(dataLength + 15).CopyTo(outdata, 1);
+            BitConverter.GetBytes(sh.PageNum).CopyTo(outdata, 3);
+            BitConverter.GetBytes(sh.Pagelength).CopyTo(outdata, 5);
+            outdata[7] = sh.Cmdrsp;
+            BitConverter.GetBytes(sh.Command).CopyTo(outdata, 8);
+            BitConverter.GetBytes(sh.Control).CopyTo(outdata, 10);
+            BitConverter.GetBytes(sh.Departno).CopyTo(outdata, 12);
             outdata[14] = sh.Deviceno;
 
             return true;

@@ -104,6 +104,22 @@ namespace DralaRex.I15.Tests
             Assert.False(header.ProcessesData(frame.Take(frame.Length - 1).ToArray(), ref scale, out _, out _));
         }
 
+        [Theory]
+        [InlineData(15)]
+        [InlineData(16)]
+        public void ReplyHeaderHasTheFrameOffsets(int headerLength)
+        {
+            byte[] frame = Build.Frame(Build.Record(3), headerLength);
+            ProcessesScaleHeaderForI15 header = new ProcessesScaleHeaderForI15();
+            ScaleInfo scale = Build.Scale();
+            Assert.True(header.ProcessesData(frame, ref scale, out IStruct decoded, out _));
+            Assert.True(header.SendData(decoded, 6, out byte[] reply));
+            Assert.Equal(headerLength, reply.Length);
+            Assert.Equal(frame[0], reply[0]);
+            Assert.Equal(6 + 15, BitConverter.ToUInt16(reply, 1));
+            Assert.Equal(frame.Skip(3).Take(12).ToArray(), reply.Skip(3).Take(12).ToArray());
+        }
+
         [Fact]
         public void SingleItemIsDecodedAndAcknowledged()
         {
