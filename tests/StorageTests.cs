@@ -8,6 +8,9 @@ using DralaRex.ScaleManager;
 using DralaRex.Utility;
 using Xunit;
 
+// The tests share the host's settings and the working directory, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DralaRex.I15.Tests
 {
     public class StorageTests : IDisposable
