@@ -18,7 +18,7 @@ namespace DralaRex.I15
         /// Header length of the last decoded frame (15 or 16), reused when building the reply; this
         /// shared state ties one instance to one frame at a time.
         /// </summary>
-        private int _i15type = 15;
+        private int _headerLength = 15;
 
 
         public ProcessesScaleHeaderForI15()
@@ -93,7 +93,7 @@ namespace DralaRex.I15
                 // byte at 15; odd means a 15-byte header.
                 if (data.Length % 2 == 0)
                 {
-                    _i15type = 16;
+                    _headerLength = 16;
                     sh.Dummy = data[15];
 
                     outdata = new byte[data.Length - 16];
@@ -104,7 +104,7 @@ namespace DralaRex.I15
                 }
                 else
                 {
-                    _i15type = 15;
+                    _headerLength = 15;
                     outdata = new byte[data.Length - 15];
                     for (int i = 0; i < outdata.Length; i++)
                     {
@@ -131,7 +131,7 @@ namespace DralaRex.I15
 
             // The reply header takes the length of the last received header; with 16, byte 15
             // stays zero.
-            outdata = new byte[_i15type];
+            outdata = new byte[_headerLength];
             outdata[0] = sh.START;
             // Each field is written at the offset ProcessesData reads it from. Reply length is
             // payload plus 15, from byte 1; the int gives 4 bytes, so bytes 3..4 are then
