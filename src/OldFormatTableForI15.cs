@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Data.Common;
 using DralaRex.Utility;
 using DralaRex.ScaleManager;
@@ -43,20 +42,11 @@ namespace DralaRex.I15
                         {
                             if (objType.BaseType == typeof(AbstractOldFormatTableForI15))
                             {
-                                Assembly asm = Assembly.Load(objType.Assembly.FullName);
-                                string fullName = objType.FullName;
-                                bool ignoreCase = false;
-                                BindingFlags bindingAttr = 0;
-                                Binder binder = null;
                                 // Each table class must have a public constructor taking only the
                                 // IDBConnection, or CreateInstance throws and the whole
                                 // constructor fails.
-                                object[] args = new object[] { dbConnection };
-                                CultureInfo culture = null;
-                                object[] activationAttributes = null;
-
-                                AbstractOldFormatTableForI15 i15Table = (AbstractOldFormatTableForI15)asm.CreateInstance(fullName,
-                                    ignoreCase, bindingAttr, binder, args, culture, activationAttributes);
+                                AbstractOldFormatTableForI15 i15Table = (AbstractOldFormatTableForI15)Assembly.Load(objType.Assembly.FullName).CreateInstance(objType.FullName,
+                                    false, BindingFlags.Default, null, new object[] { dbConnection }, null, null);
 
                                 // When two classes claim the same I15Type, the first one found
                                 // wins and the rest are ignored.
