@@ -138,9 +138,9 @@ namespace DralaRex.I15
                 // Fill with a maximum of 0 records loads the schema only, so that Update issues a
                 // single INSERT for the new row.
                 this._dbDataAdapter.Fill(0, 0, new DataTable[] { dataTable });
-                DataStruct struct2 = (DataStruct)recvData;
-                ScaleInfo scaleInfo = struct2.ScaleInfo;
-                ScaleDataForI15Flow scaleData = (ScaleDataForI15Flow)struct2.ScaleDataStruct;
+                DataStruct dataStruct = (DataStruct)recvData;
+                ScaleInfo scaleInfo = dataStruct.ScaleInfo;
+                ScaleDataForI15Flow scaleData = (ScaleDataForI15Flow)dataStruct.ScaleDataStruct;
                 OldFormatDataSet.TradeInfo_i15Row row = dataTable.NewTradeInfo_i15Row();
                 row.c_flow_no = sequenceNumber;
                 // The scale's date is formatted without zero padding. For example, 5 March 2024
@@ -167,7 +167,7 @@ namespace DralaRex.I15
                 row.c_paper_type = scaleData.PaperType;
                 row.c_oper_type = scaleData.Discount;
                 row.c_to_shop_no = (int)scaleData.VIPNr;
-                row.c_hash = struct2.Hash;
+                row.c_hash = dataStruct.Hash;
                 row.c_flag = 0;
                 dataTable.AddTradeInfo_i15Row(row);
                 MTLogger.WriteLog("Start Insert DB：" + sequenceNumber, LogLevel.Debug);
@@ -193,9 +193,9 @@ namespace DralaRex.I15
                     return false;
                 }
                 display = "";
-                foreach (DbParameter param2 in this._dbDataAdapter.InsertCommand.Parameters)
+                foreach (DbParameter param in this._dbDataAdapter.InsertCommand.Parameters)
                 {
-                    display = display + Convert.ToString(param2.Value) + ",";
+                    display = display + Convert.ToString(param.Value) + ",";
                 }
                 MTLogger.WriteLog("Error " + this._dbDataAdapter.InsertCommand.CommandText, LogLevel.Error);
                 MTLogger.WriteLog("Error " + display, LogLevel.Error);
@@ -253,9 +253,9 @@ namespace DralaRex.I15
                 }
                 OldFormatDataSet.TradeInfo_i15DataTable dataTable = new OldFormatDataSet.TradeInfo_i15DataTable();
                 this._dbDataAdapter.Fill(0, 0, new DataTable[] { dataTable });
-                DataStruct struct2 = (DataStruct)recvData;
-                ScaleInfo scaleInfo = struct2.ScaleInfo;
-                ScaleDataForI15Total scaleData = (ScaleDataForI15Total)struct2.ScaleDataStruct;
+                DataStruct dataStruct = (DataStruct)recvData;
+                ScaleInfo scaleInfo = dataStruct.ScaleInfo;
+                ScaleDataForI15Total scaleData = (ScaleDataForI15Total)dataStruct.ScaleDataStruct;
                 OldFormatDataSet.TradeInfo_i15Row row = dataTable.NewTradeInfo_i15Row();
                 row.c_flow_no = sequenceNumber;
                 DateTime time = MTUtility.GetDateTime((int)scaleData.Year, (int)scaleData.Month, (int)scaleData.Day, (int)scaleData.Hour, (int)scaleData.Minute, (int)scaleData.Second);
@@ -271,7 +271,7 @@ namespace DralaRex.I15
                 row.c_operator_no = scaleData.Seller;
                 row.c_oper_type = scaleData.Discount;
                 row.c_to_shop_no = (int)scaleData.VIPNr;
-                row.c_hash = struct2.Hash;
+                row.c_hash = dataStruct.Hash;
                 row.c_flag = 0;
                 dataTable.AddTradeInfo_i15Row(row);
                 MTLogger.WriteLog("Start Insert DB：" + sequenceNumber, LogLevel.Debug);
@@ -295,9 +295,9 @@ namespace DralaRex.I15
                     return false;
                 }
                 display = "";
-                foreach (DbParameter param2 in this._dbDataAdapter.InsertCommand.Parameters)
+                foreach (DbParameter param in this._dbDataAdapter.InsertCommand.Parameters)
                 {
-                    display = display + Convert.ToString(param2.Value) + ",";
+                    display = display + Convert.ToString(param.Value) + ",";
                 }
                 MTLogger.WriteLog("Error " + this._dbDataAdapter.InsertCommand.CommandText, LogLevel.Error);
                 MTLogger.WriteLog("Error " + display, LogLevel.Error);
@@ -338,14 +338,14 @@ namespace DralaRex.I15
             foreach (Assembly assembly in ApplicationSettings.Instance.AssemblyList.Values)
             {
 				Type[] types = assembly.GetTypes();
-				var objArray = new object[2];
+				var args = new object[2];
 				for (int j = 0; j < types.Length; j++)
 				{
 					if (types[j].IsClass && !types[j].IsAbstract && (types[j].BaseType == typeof(AbstractProcessesScaleDataForI15)))
 					{
-						objArray[0] = this._sequenceNumberManager;
-						objArray[1] = this._databaseManager;
-						AbstractProcessesScaleDataForI15 instance = (AbstractProcessesScaleDataForI15)Assembly.Load(types[j].Assembly.FullName).CreateInstance(types[j].FullName, false, BindingFlags.Default, null, objArray, null, null);
+						args[0] = this._sequenceNumberManager;
+						args[1] = this._databaseManager;
+						AbstractProcessesScaleDataForI15 instance = (AbstractProcessesScaleDataForI15)Assembly.Load(types[j].Assembly.FullName).CreateInstance(types[j].FullName, false, BindingFlags.Default, null, args, null, null);
 						// The first handler found for a type wins, and later duplicates are
 						// silently skipped. The outcome therefore depends on assembly and type
 						// enumeration order.
@@ -390,17 +390,17 @@ namespace DralaRex.I15
             // Byte 0x53 of the record selects the handler. Values below 50 give the receipt-total
             // type "1" only when the value is exactly 1, and everything else gives "0". Values of
             // 50 and above are chosen by parity, so 51 gives "1" and 52 gives "0".
-            int num = data[0x53];
-            if (num < 50)
+            int selector = data[0x53];
+            if (selector < 50)
             {
                 // _i15Type is instance state, set here and read later by GenerateSequenceNumber,
                 // InsertData and SendData. Those calls must follow ProcessesData for the same
                 // record, or they will use the type of a different record.
-                this._i15Type = (num == 1) ? "1" : "0";
+                this._i15Type = (selector == 1) ? "1" : "0";
             }
             else
             {
-                this._i15Type = ((num % 2) != 0) ? "1" : "0";
+                this._i15Type = ((selector % 2) != 0) ? "1" : "0";
             }
             if (!this._i15TypeList.ContainsKey(this._i15Type))
             {
