@@ -137,7 +137,7 @@ namespace DralaRex.I15
                 OldFormatDataSet.TradeInfo_i15DataTable dataTable = new OldFormatDataSet.TradeInfo_i15DataTable();
                 // Fill with a maximum of 0 records loads the schema only, so that Update issues a
                 // single INSERT for the new row.
-                this._dbDataAdapter.Fill(0, 0, new DataTable[] { dataTable });
+                this._dbDataAdapter.Fill(0, 0, dataTable);
                 DataStruct dataStruct = (DataStruct)recvData;
                 ScaleInfo scaleInfo = dataStruct.ScaleInfo;
                 ScaleDataForI15Flow scaleData = (ScaleDataForI15Flow)dataStruct.ScaleDataStruct;
@@ -145,7 +145,7 @@ namespace DralaRex.I15
                 row.c_flow_no = sequenceNumber;
                 // The scale's date is formatted without zero padding. For example, 5 March 2024
                 // 09:07:03 becomes "2024-3-5" and "9:7:3".
-                DateTime time = MTUtility.GetDateTime((int)scaleData.Year, (int)scaleData.Month, (int)scaleData.Day, (int)scaleData.Hour, (int)scaleData.Minute, (int)scaleData.Second);
+                DateTime time = MTUtility.GetDateTime(scaleData.Year, scaleData.Month, scaleData.Day, scaleData.Hour, scaleData.Minute, scaleData.Second);
                 row.c_date = time.Year + "-" + time.Month + "-" + time.Day;
                 row.c_time = time.Hour + ":" + time.Minute + ":" + time.Second;
                 row.c_scale_no = scaleInfo.ScaleID;
@@ -158,9 +158,9 @@ namespace DralaRex.I15
                 row.c_quantity = scaleData.Piece;
                 // Prices arrive as integers scaled by the configured decimal places. For example,
                 // 1250 with 2 decimal places becomes 12.5.
-                row.c_unit_price = scaleData.SpecialPrice / Math.Pow(10.0, (double)ApplicationSettings.Instance.AppSettings.DecimalPlaces);
-                row.c_old_price = scaleData.Price / Math.Pow(10.0, (double)ApplicationSettings.Instance.AppSettings.DecimalPlaces);
-                row.c_total_price = scaleData.Amount / Math.Pow(10.0, (double)ApplicationSettings.Instance.AppSettings.DecimalPlaces);
+                row.c_unit_price = scaleData.SpecialPrice / Math.Pow(10.0, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
+                row.c_old_price = scaleData.Price / Math.Pow(10.0, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
+                row.c_total_price = scaleData.Amount / Math.Pow(10.0, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
                 row.c_operator_no = scaleData.Seller;
                 row.c_sell_type = scaleData.SellType;
                 row.c_plu_type = scaleData.PluType;
@@ -252,13 +252,13 @@ namespace DralaRex.I15
                     return true;
                 }
                 OldFormatDataSet.TradeInfo_i15DataTable dataTable = new OldFormatDataSet.TradeInfo_i15DataTable();
-                this._dbDataAdapter.Fill(0, 0, new DataTable[] { dataTable });
+                this._dbDataAdapter.Fill(0, 0, dataTable);
                 DataStruct dataStruct = (DataStruct)recvData;
                 ScaleInfo scaleInfo = dataStruct.ScaleInfo;
                 ScaleDataForI15Total scaleData = (ScaleDataForI15Total)dataStruct.ScaleDataStruct;
                 OldFormatDataSet.TradeInfo_i15Row row = dataTable.NewTradeInfo_i15Row();
                 row.c_flow_no = sequenceNumber;
-                DateTime time = MTUtility.GetDateTime((int)scaleData.Year, (int)scaleData.Month, (int)scaleData.Day, (int)scaleData.Hour, (int)scaleData.Minute, (int)scaleData.Second);
+                DateTime time = MTUtility.GetDateTime(scaleData.Year, scaleData.Month, scaleData.Day, scaleData.Hour, scaleData.Minute, scaleData.Second);
                 row.c_date = time.Year + "-" + time.Month + "-" + time.Day;
                 row.c_time = time.Hour + ":" + time.Minute + ":" + time.Second;
                 row.c_scale_no = scaleInfo.ScaleID;
@@ -267,7 +267,7 @@ namespace DralaRex.I15
                 row.c_plu_no = scaleData.RealSum;
                 row.c_article_name = "";
                 row.c_article_no = "";
-                row.c_total_price = scaleData.Amount / Math.Pow(10.0, (double)ApplicationSettings.Instance.AppSettings.DecimalPlaces);
+                row.c_total_price = scaleData.Amount / Math.Pow(10.0, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
                 row.c_operator_no = scaleData.Seller;
                 row.c_oper_type = scaleData.Discount;
                 row.c_to_shop_no = (int)scaleData.VIPNr;
@@ -505,7 +505,7 @@ namespace DralaRex.I15
             // The acknowledgement is 6 bytes. The 4-byte FlowNr goes at offset 0 in machine byte
             // order, byte 4 stays 0, and byte 5 is 6. The dataLength argument is not used.
             outdata = new byte[6];
-            BitConverter.GetBytes(total.FlowNr).CopyTo(outdata, (int)0);
+            BitConverter.GetBytes(total.FlowNr).CopyTo(outdata, 0);
             outdata[5] = 6;
             return true;
         }
@@ -517,7 +517,7 @@ namespace DralaRex.I15
             sequenceNumberInfo.ScaleInfo = scaleInfo;
             // Totals always use sell type 0 when building the sequence number.
             sequenceNumberInfo.SellType = 0;
-            sequenceNumberInfo.DateTime = MTUtility.GetDateTime((int)total.Year, (int)total.Month, (int)total.Day, (int)total.Hour, (int)total.Minute, (int)total.Second);
+            sequenceNumberInfo.DateTime = MTUtility.GetDateTime(total.Year, total.Month, total.Day, total.Hour, total.Minute, total.Second);
             // FlowNr is split into two 16-bit halves. For example, 0x00030005 gives RecNo 3 and
             // SubRecNo 5.
             sequenceNumberInfo.RecNo = total.FlowNr >> 0x10;

@@ -54,8 +54,8 @@ namespace DralaRex.I15
                 NewFormatDataSet.TradeInfo_I15Row dataRow = dataTable.NewTradeInfo_I15Row();
 
                 dataRow.c_flow_no = sequenceNumber;
-                dataRow.c_date_time = MTUtility.GetDateTime((int)i15.Year, (int)i15.Month, (int)i15.Day,
-                    (int)i15.Hour, (int)i15.Minute, (int)i15.Second);
+                dataRow.c_date_time = MTUtility.GetDateTime(i15.Year, i15.Month, i15.Day,
+                    i15.Hour, i15.Minute, i15.Second);
 
                 dataRow.c_store_no = scaleInfo.StoreID;
                 dataRow.c_scale_no_OnPC = scaleInfo.ScaleID;
@@ -71,9 +71,9 @@ namespace DralaRex.I15
                 dataRow.c_quantity = i15.Piece;
                 // Prices arrive as integers in minor units; with DecimalPlaces 2, a value of 1250
                 // becomes 12.50.
-                dataRow.c_unit_price = (double)i15.SpecialPrice / Math.Pow(10, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
-                dataRow.c_old_price = (double)i15.Price / Math.Pow(10, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
-                dataRow.c_total_price = (double)i15.Amount / Math.Pow(10, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
+                dataRow.c_unit_price = i15.SpecialPrice / Math.Pow(10, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
+                dataRow.c_old_price = i15.Price / Math.Pow(10, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
+                dataRow.c_total_price = i15.Amount / Math.Pow(10, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
 
                 dataRow.c_operator_no = i15.Seller;
                 dataRow.c_sell_type = i15.SellType;
@@ -105,7 +105,7 @@ namespace DralaRex.I15
                             display = display + Convert.ToString(dbParam.Value) + ",";
                         }
 
-                        WriteCSV("I15Flow", (DbCommand)_dbDataAdapter.InsertCommand);
+                        WriteCSV("I15Flow", _dbDataAdapter.InsertCommand);
 
                         return true;
                     }

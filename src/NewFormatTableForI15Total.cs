@@ -48,8 +48,8 @@ namespace DralaRex.I15
                 NewFormatDataSet.TradeInfo_I15Row dataRow = dataTable.NewTradeInfo_I15Row();
 
                 dataRow.c_flow_no = sequenceNumber;
-                dataRow.c_date_time = MTUtility.GetDateTime((int)i15.Year, (int)i15.Month, (int)i15.Day,
-                    (int)i15.Hour, (int)i15.Minute, (int)i15.Second);
+                dataRow.c_date_time = MTUtility.GetDateTime(i15.Year, i15.Month, i15.Day,
+                    i15.Hour, i15.Minute, i15.Second);
 
                 dataRow.c_store_no = scaleInfo.StoreID;
                 dataRow.c_scale_no_OnPC = scaleInfo.ScaleID;
@@ -60,7 +60,7 @@ namespace DralaRex.I15
                 dataRow.c_plu_no = i15.RealSum;
                 dataRow.c_article_name = "";
                 dataRow.c_article_no = "";
-                dataRow.c_total_price = (double)i15.Amount / Math.Pow(10, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
+                dataRow.c_total_price = i15.Amount / Math.Pow(10, ApplicationSettings.Instance.AppSettings.DecimalPlaces);
 
                 dataRow.c_operator_no = i15.Seller;
                 dataRow.c_payment = i15.Payment;
@@ -86,7 +86,7 @@ namespace DralaRex.I15
                             display = display + Convert.ToString(dbParam.Value) + ",";
                         }
 
-                        WriteCSV("I15Total", (DbCommand)_dbDataAdapter.InsertCommand);
+                        WriteCSV("I15Total", _dbDataAdapter.InsertCommand);
 
                         return true;
                     }

@@ -117,13 +117,13 @@ namespace DralaRex.I15
             sequenceNumberInfo.ScaleInfo = scaleInfo;
             sequenceNumberInfo.SellType = sd.SellType;
 
-            sequenceNumberInfo.DateTime = MTUtility.GetDateTime((int)sd.Year, (int)sd.Month, (int)sd.Day,
-                (int)sd.Hour, (int)sd.Minute, (int)sd.Second);
+            sequenceNumberInfo.DateTime = MTUtility.GetDateTime(sd.Year, sd.Month, sd.Day,
+                sd.Hour, sd.Minute, sd.Second);
 
             // FlowNr is split into record and sub-record numbers, e.g. 0x00030002 gives RecNo 3
             // and SubRecNo 2.
-            sequenceNumberInfo.RecNo = (ulong)(sd.FlowNr >> 16);
-            sequenceNumberInfo.SubRecNo = (ulong)(sd.FlowNr & 0xffff);
+            sequenceNumberInfo.RecNo = sd.FlowNr >> 16;
+            sequenceNumberInfo.SubRecNo = sd.FlowNr & 0xffff;
 
             return _sequenceNumberManager.GenerateSequenceNumber(sequenceNumberInfo);
         }
