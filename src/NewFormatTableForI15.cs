@@ -35,29 +35,29 @@ namespace DralaRex.I15
             foreach (Assembly assembly in ApplicationSettings.Instance.AssemblyList.Values)
             {
                 //アセンブリのタイプを回す
-                foreach (Type type0 in assembly.GetTypes())
+                foreach (Type type in assembly.GetTypes())
                 {
                     //クラスでないもの、アブストラクトクラスは除外
-                    if (!type0.IsClass || type0.IsAbstract)
+                    if (!type.IsClass || type.IsAbstract)
                     {
                         continue;
                     }
                     //基底クラスが一致している場合のみ
-                    if (type0.BaseType == typeof(AbstractNewFormatTableForI15))
+                    if (type.BaseType == typeof(AbstractNewFormatTableForI15))
                     {
                         //アセンブリを生成
                         //コンストラクタの引数に自身を渡す
                         //生成したオブジェクトをリストに格納
-                        AbstractNewFormatTableForI15 tmp = (AbstractNewFormatTableForI15)
-                                                           Assembly.Load(type0.Assembly.FullName).CreateInstance(
-                                                                    type0.FullName, false, BindingFlags.Default, null, new object[] { dbConnection },
-                                                                    null, null);
+                        AbstractNewFormatTableForI15 i15Table = (AbstractNewFormatTableForI15)
+                                                                Assembly.Load(type.Assembly.FullName).CreateInstance(
+                                                                         type.FullName, false, BindingFlags.Default, null, new object[] { dbConnection },
+                                                                         null, null);
                         // When two handlers share a type, the first one found is kept and later
                         // ones are dropped.
-                        if (!_i15TypeList.ContainsKey(tmp.I15Type.ToLower()))
+                        if (!_i15TypeList.ContainsKey(i15Table.I15Type.ToLower()))
                         {
-                            _i15TypeList.Add(tmp.I15Type.ToLower(),
-                                             tmp);
+                            _i15TypeList.Add(i15Table.I15Type.ToLower(),
+                                             i15Table);
                         }
                     }
                 }
