@@ -31,7 +31,7 @@ namespace DralaRex.I15
         public byte Dummy;
     }
 
-    public struct ScaleDataForI15Flow : IScaleDataStructForI15, IScaleDataStruct, IStruct
+    public struct ScaleDataForI15Flow : IScaleDataStructForI15
     {
         public uint FlowNr;
         public uint PluNo;
@@ -64,7 +64,7 @@ namespace DralaRex.I15
         }
     }
 
-    public struct ScaleDataForI15Total : IScaleDataStructForI15, IScaleDataStruct, IStruct
+    public struct ScaleDataForI15Total : IScaleDataStructForI15
     {
         public uint FlowNr;
         public int RealSum;
