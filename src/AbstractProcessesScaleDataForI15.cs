@@ -14,7 +14,7 @@ namespace DralaRex.I15
     public abstract class AbstractProcessesScaleDataForI15 : AbstractProcessesScaleData
     {
         /// <summary>
-        /// I15's type: 0-flow, 
+        /// I15's type: 0-flow, 1-total.
         /// </summary>
         protected string _i15Type;
 
