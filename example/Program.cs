@@ -1,4 +1,4 @@
-// The start: a small host program that runs I15 scale frames through the plug-in into SQLite,
+// An example host program: it runs I15 scale frames through the plug-in into SQLite,
 // doing the host's part and no more.
 namespace DralaRex.I15.Example
 {
